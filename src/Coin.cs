@@ -1,0 +1,32 @@
+#pragma warning disable 649
+
+namespace FitIt3D 
+{
+	using UnityEngine;
+
+	public class Coin : MonoBehaviour
+	{
+		[SerializeField]
+		private CoinMovement coinMovement;
+
+		public int RewardAmount { get; set; }
+		
+		public float RotateSpeed
+		{
+			get { return coinMovement.RotateSpeed; }
+			set { coinMovement.RotateSpeed = value; }
+		}
+		
+		public void OnCollisionEnter(Collision collision)
+		{
+			CollisionEnterHandle();
+		}
+
+		protected void CollisionEnterHandle()
+		{
+			coinMovement.GoUp();
+			SoundManager.Instance.PlaySound(SoundManager.Instance.earnedCoin);
+			CoinManager.Instance.AddCoins(RewardAmount);
+		}
+	}
+}
