@@ -1,0 +1,8 @@
+namespace FitIt3D 
+{
+	public enum GameState
+	{
+		Playing,
+		GameOver
+	}
+}
