@@ -95,10 +95,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>OnCollisionEnter to both objects when the boxes (position ± localScale / 2) of
-		/// two live objects start to overlap.</summary>
+		/// two live objects with a BoxCollider start to overlap.</summary>
 		private static void Collide()
 		{
-			var live = objects.Where(o => o.activeSelf).ToArray();
+			var live = objects.Where(o => o.activeSelf && o.GetComponent<BoxCollider>() != null).ToArray();
 			var now = new HashSet<(GameObject, GameObject)>();
 			for (var i = 0; i < live.Length; i++)
 			{
@@ -182,6 +182,11 @@ namespace UnityEngine
 	}
 
 	public class Collision
+	{
+	}
+
+	/// <summary>Makes its object collide, as a box of the transform's size.</summary>
+	public class BoxCollider : Component
 	{
 	}
 }

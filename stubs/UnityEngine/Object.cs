@@ -108,6 +108,11 @@ namespace UnityEngine
 			return components.OfType<T>().FirstOrDefault();
 		}
 
+		public T[] GetComponents<T>()
+		{
+			return components.OfType<T>().ToArray();
+		}
+
 		internal Component GetComponent(Type type)
 		{
 			return components.FirstOrDefault(type.IsInstanceOfType);
