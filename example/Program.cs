@@ -7,6 +7,7 @@ namespace FitIt3D.Example
 	using System.Text;
 	using System.Threading;
 	using UnityEngine;
+	using Object = UnityEngine.Object;
 	using UnityEngine.SceneManagement;
 	using UnityEngine.UI;
 
@@ -40,7 +41,7 @@ namespace FitIt3D.Example
 				// The old board as it ended, before it is cleared; the new one once its coin, if any,
 				// has come.
 				if (!ready && drawAt != double.MaxValue) Console.WriteLine(Draw());
-				drawAt = ready ? clock.Elapsed.TotalSeconds + Find<BoardSetting>().NextBoardRequestDelayTime + 0.1 : double.MaxValue;
+				drawAt = ready ? clock.Elapsed.TotalSeconds + Object.FindObjectOfType<BoardSetting>().NextBoardRequestDelayTime + 0.1 : double.MaxValue;
 			};
 
 			while (true)
@@ -62,7 +63,7 @@ namespace FitIt3D.Example
 					if (command == "quit") return;
 					if (Run(command))
 					{
-						var boardSetting = Find<BoardSetting>();
+						var boardSetting = Object.FindObjectOfType<BoardSetting>();
 						var board = boardSetting.Board;
 						// Once the last tile of the side has slid.
 						drawAt = now + boardSetting.MoveDelayTime * board.GridSize * board.GridSize + boardSetting.MoveTime + 0.1;
@@ -70,11 +71,6 @@ namespace FitIt3D.Example
 				}
 				Thread.Sleep(20);
 			}
-		}
-
-		private static T Find<T>() where T : UnityEngine.Object
-		{
-			return UnityEngine.Object.FindObjectsOfType<T>().First();
 		}
 
 		/// <summary>Carries out a command; true for a tap.</summary>
@@ -89,21 +85,21 @@ namespace FitIt3D.Example
 				case "middle":
 					var layoutPosition = (LayoutPosition)Enum.Parse(typeof(LayoutPosition), command, true);
 					// The engine sends OnMouseDown to the object clicked: a slot of that group.
-					var slot = UnityEngine.Object.FindObjectsOfType<Tile>().First(t => t.LayoutPosition == layoutPosition && t.GetComponent<TileMovement>() == null);
+					var slot = Object.FindObjectsOfType<Tile>().First(t => t.LayoutPosition == layoutPosition && t.GetComponent<TileMovement>() == null);
 					slot.gameObject.SendMessage("OnMouseDown");
 					return true;
 				case "help":
 				case "close":
-					var tutorialDisplayer = Find<TutorialDisplayer>();
+					var tutorialDisplayer = Object.FindObjectOfType<TutorialDisplayer>();
 					if (command == "help") tutorialDisplayer.ShowTutorialPanel();
 					else tutorialDisplayer.HideTutorialPanel();
 					Console.WriteLine(Draw());
 					break;
 				case "restart":
-					Find<SceneLoader>().LoadScene(Scene.Name);
+					Object.FindObjectOfType<SceneLoader>().LoadScene(Scene.Name);
 					break;
 				case "log":
-					Find<Board>().LogAllInputLayoutPosition();
+					Object.FindObjectOfType<Board>().LogAllInputLayoutPosition();
 					break;
 				default:
 					Console.WriteLine("Unknown command '" + command + "'. Commands: " + Commands);
@@ -118,14 +114,14 @@ namespace FitIt3D.Example
 		/// </summary>
 		public static string Draw()
 		{
-			var board = Find<Board>();
+			var board = Object.FindObjectOfType<Board>();
 			var size = board.GridSize * 3;
 			var cells = new char[size, size];
-			foreach (var tile in UnityEngine.Object.FindObjectsOfType<Tile>().OrderBy(t => t.GetComponent<TileMovement>() != null))
+			foreach (var tile in Object.FindObjectsOfType<Tile>().OrderBy(t => t.GetComponent<TileMovement>() != null))
 			{
 				Mark(cells, board, tile.transform.position, tile.GetComponent<TileMovement>() == null ? '.' : '#');
 			}
-			foreach (var coin in UnityEngine.Object.FindObjectsOfType<Coin>())
+			foreach (var coin in Object.FindObjectsOfType<Coin>())
 			{
 				Mark(cells, board, coin.transform.position, '$');
 			}
@@ -139,9 +135,9 @@ namespace FitIt3D.Example
 				}
 				text.AppendLine();
 			}
-			var tutorialPanel = Find<MiscSetting>().TutorialPanel;
+			var tutorialPanel = Object.FindObjectOfType<MiscSetting>().TutorialPanel;
 			text.AppendFormat("{0}x{0} | score {1} | coins {2} | time {3:0%} | {4}{5}", board.GridSize, ScoreManager.Instance.Score,
-			                  CoinManager.Instance.Coins, Find<Image>().fillAmount, GameManager.Instance.GameState,
+			                  CoinManager.Instance.Coins, Object.FindObjectOfType<Image>().fillAmount, GameManager.Instance.GameState,
 			                  tutorialPanel.activeSelf ? " | tutorial shown" : "");
 			return text.ToString();
 		}

@@ -5,6 +5,7 @@ namespace FitIt3D.Tests
 	using System.Linq;
 	using FitIt3D.Example;
 	using UnityEngine;
+	using Object = UnityEngine.Object;
 	using UnityEngine.SceneManagement;
 	using UnityEngine.UI;
 	using Xunit;
@@ -53,11 +54,6 @@ namespace FitIt3D.Tests
 			}
 		}
 
-		private static T Find<T>() where T : UnityEngine.Object
-		{
-			return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
-		}
-
 		private static string Place(Vector3 position)
 		{
 			return string.Format("{0:F2},{1:F2}", position.x, position.z);
@@ -65,13 +61,13 @@ namespace FitIt3D.Tests
 
 		private static List<string> TilePlaces()
 		{
-			return UnityEngine.Object.FindObjectsOfType<TileMovement>().Select(t => Place(t.transform.position)).OrderBy(p => p).ToList();
+			return Object.FindObjectsOfType<TileMovement>().Select(t => Place(t.transform.position)).OrderBy(p => p).ToList();
 		}
 
 		[Fact]
 		public void NewGameLaysOutABoardFromAShippedGridAndStartsTheClock()
 		{
-			var board = Find<Board>();
+			var board = Object.FindObjectOfType<Board>();
 			Assert.Equal(2, board.GridSize);
 			new JsonCollectionHelper().TryResourcesLoad("2x2json", out List<Grid> grids);
 			var shipped = grids.Select(g => string.Join("|", new[] { g.left, g.right, g.top, g.bottom }.Select(cells => string.Join(",", cells))));
@@ -100,7 +96,7 @@ namespace FitIt3D.Tests
 				}
 			}
 
-			var timeBar = Find<Image>();
+			var timeBar = Object.FindObjectOfType<Image>();
 			Assert.Equal(0.9f, timeBar.fillAmount, 3);
 			Run(1f);
 			Assert.Equal(0.8f, timeBar.fillAmount, 3);
@@ -109,7 +105,7 @@ namespace FitIt3D.Tests
 		[Fact]
 		public void ATapThatLandsEveryTileOfASideMarksItsCellsAndMovesTheTilesThere()
 		{
-			var board = Find<Board>();
+			var board = Object.FindObjectOfType<Board>();
 			var tiles = board.GetMovableTilesFromLayoutPosition(LayoutPosition.Right).Cast<Tile>().Where(t => t != null).ToList();
 
 			Play("right");
@@ -127,14 +123,14 @@ namespace FitIt3D.Tests
 			Play(FirstBoard);
 			Run(0.1f);
 			Assert.Equal(1, ScoreManager.Instance.Score);
-			Assert.Equal(2, Find<Board>().GridSize);
-			Assert.DoesNotContain(true, Find<Board>().MiddleExistCheck.Cast<bool>());
+			Assert.Equal(2, Object.FindObjectOfType<Board>().GridSize);
+			Assert.DoesNotContain(true, Object.FindObjectOfType<Board>().MiddleExistCheck.Cast<bool>());
 
 			Play(SecondBoard);
 			Run(0.1f);
 			Assert.Equal(2, ScoreManager.Instance.Score);
-			Assert.Equal(3, Find<Board>().GridSize);
-			Assert.Equal(1 - 1 / 20f, Find<Image>().fillAmount, 3);
+			Assert.Equal(3, Object.FindObjectOfType<Board>().GridSize);
+			Assert.Equal(1 - 1 / 20f, Object.FindObjectOfType<Image>().fillAmount, 3);
 		}
 
 		[Fact]
@@ -155,7 +151,7 @@ namespace FitIt3D.Tests
 		[Fact]
 		public void TheClockFillsTheTimeBarDownEachSecondAndEndsTheGameAtTotalTime()
 		{
-			var timeBar = Find<Image>();
+			var timeBar = Object.FindObjectOfType<Image>();
 			for (var second = 1; second <= 10; second++)
 			{
 				Assert.Equal(1 - second / 10f, timeBar.fillAmount, 3);
@@ -168,10 +164,10 @@ namespace FitIt3D.Tests
 		[Fact]
 		public void ACoinOnTheCentreIsCollectedByATileSlidingIntoIt()
 		{
-			var miscSetting = Find<MiscSetting>();
+			var miscSetting = Object.FindObjectOfType<MiscSetting>();
 			Scene.Set(miscSetting, "coinSpawnRate", 1f);
 			Run(0.6f);
-			var coin = Find<Coin>();
+			var coin = Object.FindObjectOfType<Coin>();
 			Assert.NotNull(coin);
 			var coins = CoinManager.Instance.Coins;
 
@@ -187,11 +183,11 @@ namespace FitIt3D.Tests
 			PlayerPrefs.DeleteAll();
 			SceneManager.LoadScene(Scene.Name);
 			Host.Frame(FrameTime);
-			Assert.True(Find<MiscSetting>().TutorialPanel.activeSelf);
+			Assert.True(Object.FindObjectOfType<MiscSetting>().TutorialPanel.activeSelf);
 
 			SceneManager.LoadScene(0);
 			Host.Frame(FrameTime);
-			Assert.False(Find<MiscSetting>().TutorialPanel.activeSelf);
+			Assert.False(Object.FindObjectOfType<MiscSetting>().TutorialPanel.activeSelf);
 		}
 
 		[Fact]
@@ -199,7 +195,7 @@ namespace FitIt3D.Tests
 		{
 			Play(FirstBoard);
 			Assert.Equal(1, ScoreManager.Instance.Score);
-			var oldBoard = Find<Board>();
+			var oldBoard = Object.FindObjectOfType<Board>();
 			var coins = CoinManager.Instance.Coins;
 
 			Program.Run("restart");
@@ -208,14 +204,14 @@ namespace FitIt3D.Tests
 			Assert.Equal(0, ScoreManager.Instance.Score);
 			Assert.Equal(coins, CoinManager.Instance.Coins);
 			Assert.Equal(GameState.Playing, GameManager.Instance.GameState);
-			Assert.Equal(0.9f, Find<Image>().fillAmount, 3);
+			Assert.Equal(0.9f, Object.FindObjectOfType<Image>().fillAmount, 3);
 		}
 
 		[Fact]
 		public void BoardSizeUpdaterPutsTheGroupsCornersWhereItsCommentSays()
 		{
 			// Boundaries -3 and 3: groups of size 2, Top at (-1, 3).
-			var board = Find<Board>();
+			var board = Object.FindObjectOfType<Board>();
 			Assert.Equal(2f, board.LayoutGroupSize);
 			var corners = new[] { board.TopFirstPos, board.BottomFirstPos, board.LeftFirstPos, board.RightFirstPos, board.MidFirstPos };
 			Assert.Equal(new[] { "-1,3", "-1,-1", "-3,1", "1,1", "-1,1" }, corners.Select(c => c.x + "," + c.y));

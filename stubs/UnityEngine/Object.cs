@@ -45,6 +45,11 @@ namespace UnityEngine
 			return Host.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToArray();
 		}
 
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			return FindObjectsOfType<T>().FirstOrDefault();
+		}
+
 		/// <summary>A destroyed object equals null, as the engine's objects do.</summary>
 		public static bool operator ==(Object a, Object b)
 		{
