@@ -17,7 +17,7 @@ namespace FitIt3D
 			
 			var savePathName = Path.Combine(savePath, saveName);
 			var saveFile = new BinaryFormatter();
-			var saveFileStream = new FileStream(savePathName, FileMode.OpenOrCreate);
+			var saveFileStream = new FileStream(savePathName, FileMode.Create);
 			
 			try 
 			{
@@ -57,8 +57,9 @@ namespace FitIt3D
 				param = (T)loadFile.Deserialize(loadFileStream);
 				return true;
 			}
-			catch (Exception)
+			catch (Exception exception)
 			{
+				Debug.LogError(string.Format("Error {0} occur when try to load {1} from the resource folder", exception.Message, loadPath));
 				param = default(T);
 				return false;
 			}
@@ -93,7 +94,7 @@ namespace FitIt3D
 			{
 				Debug.LogError(string.Format("Error {0} occur when try to load {1}", exception, loadPathName));
 				param = default(T);
-				throw;
+				return false;
 			}
 			finally
 			{

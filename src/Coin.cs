@@ -10,6 +10,8 @@ namespace FitIt3D
 		private CoinMovement coinMovement;
 
 		public int RewardAmount { get; set; }
+
+		private bool collected;
 		
 		public float RotateSpeed
 		{
@@ -24,6 +26,9 @@ namespace FitIt3D
 
 		protected void CollisionEnterHandle()
 		{
+			if (collected) return;
+			collected = true;
+
 			coinMovement.GoUp();
 			SoundManager.Instance.PlaySound(SoundManager.Instance.earnedCoin);
 			CoinManager.Instance.AddCoins(RewardAmount);

@@ -96,6 +96,7 @@ namespace FitIt3D
 
 		private void ClearOldCoin()
 		{
+			StopAllCoroutines();
 			if(spawnedCoin != null) Destroy(spawnedCoin.gameObject);
 		}
 

@@ -62,8 +62,9 @@ namespace FitIt3D
 
 				return true;
 			}
-			catch (Exception)
+			catch (Exception exception)
 			{
+				Debug.LogError(string.Format("Error {0} occur when try to load {1} from the resource folder", exception.Message, loadPath));
 				param = default(T);
 				return false;
 			}

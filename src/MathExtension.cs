@@ -51,7 +51,7 @@ namespace FitIt3D
 
 			do
 			{
-				result = Enumerable.Range(0, dataLength).Select(x => data[x][counters[x]]);
+				result = Enumerable.Range(0, dataLength).Select(x => data[x][counters[x]]).ToArray();
 
 				yield return result;
 			}
@@ -85,7 +85,7 @@ namespace FitIt3D
 			{
 				for (var j = 0; j < source2DArray.GetLength(1); j++)
 				{
-					if (source2DArray[i, j].Equals(specificValue))
+					if (Equals(source2DArray[i, j], specificValue))
 						resultArray[i, j] = specificValue;
 				}
 			}
@@ -100,7 +100,7 @@ namespace FitIt3D
 
 			var columnIndex = 0;
 
-			for (int i = 0; i < multiDimensionalArray.GetLength(0); i++)
+			for (int i = 0; i < multiDimensionalArray.GetLength(1); i++)
 			{
 				bool isFreeColumn = true;
 
@@ -131,7 +131,7 @@ namespace FitIt3D
 			
 			var columnIndex = 0;
 
-			for (int i = multiDimensionalArray.GetLength(0) - 1; i >= 0; i--)
+			for (int i = multiDimensionalArray.GetLength(1) - 1; i >= 0; i--)
 			{
 				bool isFreeColumn = true;
 
@@ -167,7 +167,7 @@ namespace FitIt3D
 				bool isFreeRow = true;
 
 				//Search every element in a specific row
-				for (int j = 0; j < multiDimensionalArray.GetLength(0); j++)
+				for (int j = 0; j < multiDimensionalArray.GetLength(1); j++)
 				{
 					if (multiDimensionalArray[i, j] != null)
 					{
@@ -197,7 +197,7 @@ namespace FitIt3D
 				bool isFreeRow = true;
 
 				//Search every element in a specific row
-				for (int j = multiDimensionalArray.GetLength(0) - 1; j >= 0; j--)
+				for (int j = multiDimensionalArray.GetLength(1) - 1; j >= 0; j--)
 				{
 					if (multiDimensionalArray[i, j] != null)
 					{

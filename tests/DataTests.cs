@@ -76,6 +76,9 @@ namespace FitIt3D.Tests
 				Assert.True(helper.TryLoad(folder, "grids", out List<Grid> loaded));
 				Assert.Equal(Describe(grids), Describe(loaded));
 
+				File.WriteAllText(Path.Combine(folder, "grids"), "not a save");
+				Assert.False(helper.TryLoad(folder, "grids", out loaded));
+
 				Assert.True(FileDeleter.DeleteSaveFile(folder, "grids"));
 				Assert.False(File.Exists(Path.Combine(folder, "grids")));
 				Assert.False(FileDeleter.DeleteSaveFile(folder, "grids"));

@@ -31,6 +31,14 @@ namespace FitIt3D.Tests
 			Assert.Equal(2, empty.GetFreeColumnFromLeft());
 			Assert.Equal(2, empty.GetFreeRowFromBottom());
 			Assert.Throws<ArgumentNullException>(() => ((string[,])null).GetFreeRowFromTop());
+
+			// Two rows of three columns.
+			var wide = new string[2, 3];
+			Assert.Equal(3, wide.GetFreeColumnFromLeft());
+			wide[0, 2] = "tile";
+			Assert.Equal(0, wide.GetFreeColumnFromRight());
+			Assert.Equal(0, wide.GetFreeRowFromTop());
+			Assert.Equal(1, wide.GetFreeRowFromBottom());
 		}
 
 		[Fact]
@@ -50,6 +58,9 @@ namespace FitIt3D.Tests
 			var data = new List<List<int>> { new List<int> { 1, 2 }, new List<int> { 3 }, new List<int> { 4, 5 } };
 			var picks = data.IterateDynamicLoop().Select(p => string.Join("", p)).ToList();
 			Assert.Equal(new[] { "134", "135", "234", "235" }, picks);
+
+			var keptPicks = data.IterateDynamicLoop().ToList();
+			Assert.Equal(picks, keptPicks.Select(p => string.Join("", p)));
 		}
 
 		[Fact]
@@ -57,6 +68,7 @@ namespace FitIt3D.Tests
 		{
 			var cut = new[,] { { 1, 2 }, { 2, 3 } }.CutSpecificValue(2);
 			Assert.Equal(new[,] { { 0, 2 }, { 2, 0 } }, cut);
+			Assert.Equal(new[,] { { null, "tile" } }, new[,] { { null, "tile" } }.CutSpecificValue("tile"));
 		}
 
 		[Fact]
