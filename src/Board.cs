@@ -45,21 +45,21 @@ namespace FitIt3D
         public void LogAllInputLayoutPosition()
         {
             Debug.Log("topInputLayout:");
-            LogTranformPosition(topInputLayout);
+            LogTransformPosition(topInputLayout);
             Debug.Log("bottomInputLayout:");
-            LogTranformPosition(bottomInputLayout);
+            LogTransformPosition(bottomInputLayout);
             Debug.Log("leftInputLayout:");
-            LogTranformPosition(leftInputLayout);
+            LogTransformPosition(leftInputLayout);
             Debug.Log("rightInputLayout:");
-            LogTranformPosition(rightInputLayout);
+            LogTransformPosition(rightInputLayout);
             Debug.Log("middleInputLayout:");
-            LogTranformPosition(middleInputLayout);
+            LogTransformPosition(middleInputLayout);
         }
         /// <summary>
         /// Walks the array as [y, x], row by row. Throws if any slot is null, so it is only useful
         /// once the layouts are filled.
         /// </summary>
-        public void LogTranformPosition(Transform[,] transforms)
+        public void LogTransformPosition(Transform[,] transforms)
         {
             int YMax = transforms.GetLength(0);
             int XMax = transforms.GetLength(1);
@@ -79,7 +79,7 @@ namespace FitIt3D
         /// Must run before any movable lookup or clear, since it swaps in fresh arrays sized to the
         /// new grid and drops all old references.
         /// </summary>
-        public void UpdateMovablesTiles(int gridSize)
+        public void UpdateMovableTiles(int gridSize)
         {
             GridSize = gridSize;
             topMovableTiles = new Tile[gridSize, gridSize];

@@ -195,7 +195,7 @@ namespace FitIt3D
                     continue;
                 }
 
-                IntVector2 coordinate = tileMovement.GetNewCoordinateWihMoveSteps(moveStep,
+                IntVector2 coordinate = tileMovement.GetNewCoordinateWithMoveSteps(moveStep,
                                                                                   middleLayoutStepDistance,
                                                                                   board.GridSize);
 

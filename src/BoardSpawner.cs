@@ -43,7 +43,7 @@ namespace FitIt3D
             var grid = BoardDataProvider.Instance.GetRandomGrid(boardLevel);
             var gridSize = boardLevel.GridSize;
             board.UpdateInputTile(gridSize);
-            board.UpdateMovablesTiles(gridSize);
+            board.UpdateMovableTiles(gridSize);
             board.TileSize = new Vector2(board.LayoutGroupSize / gridSize, board.LayoutGroupSize / gridSize);
 
             var inputTileHeight = boardSetting.InputTilePrefab.transform.localScale.y;

@@ -23,17 +23,17 @@ namespace FitIt3D
 		{
 			passedTime = 0;
 			
-			BoardLevelHandler.OnNextBoardRequest += OnNexBoardRequestHandler;
+			BoardLevelHandler.OnNextBoardRequest += OnNextBoardRequestHandler;
 
 			boardSetting.BoardLevelHandler.OnBoardFail += StopAllCoroutines;
 		}
 
 		protected virtual void OnDestroy()
 		{
-			BoardLevelHandler.OnNextBoardRequest -= OnNexBoardRequestHandler;
+			BoardLevelHandler.OnNextBoardRequest -= OnNextBoardRequestHandler;
 		}
 
-		private void OnNexBoardRequestHandler(BoardLevel boardLevel)
+		private void OnNextBoardRequestHandler(BoardLevel boardLevel)
 		{
 			if (runningCoroutine != null) StopCoroutine(runningCoroutine);
 

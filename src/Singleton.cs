@@ -6,7 +6,7 @@ namespace FitIt3D
 	{
 		private static volatile T instance;
 		
-		private static object synRoot = new object();
+		private static object syncRoot = new object();
 
 		[SerializeField]
 		private bool isPersistant = true;
@@ -17,7 +17,7 @@ namespace FitIt3D
 			{
 				if (instance == null)
 				{
-					lock (synRoot)
+					lock (syncRoot)
 					{
 						if (instance == null)
 						{

@@ -37,7 +37,7 @@ namespace FitIt3D
 
 		public bool CanEnterMiddleLayout(int moveStep, int gridSizeMaxIndex)
 		{
-			var coordinate = GetNewCoordinateWihMoveSteps(moveStep, 0, gridSizeMaxIndex + 1);
+			var coordinate = GetNewCoordinateWithMoveSteps(moveStep, 0, gridSizeMaxIndex + 1);
 
 			return coordinate.x >= 0 && coordinate.x <= gridSizeMaxIndex && coordinate.y >= 0 && coordinate.y <= gridSizeMaxIndex;
 		}
@@ -46,7 +46,7 @@ namespace FitIt3D
 		/// The centre cell the tile stands on after moveStep steps; a side's group lies gridSize
 		/// steps from the centre.
 		/// </summary>
-		public IntVector2 GetNewCoordinateWihMoveSteps(int moveStep, int middleLayoutStepDistance, int gridSize)
+		public IntVector2 GetNewCoordinateWithMoveSteps(int moveStep, int middleLayoutStepDistance, int gridSize)
 		{
 			var cell = tile.Coordinate;
 			switch (tile.LayoutPosition)
