@@ -16,12 +16,12 @@ namespace FitIt3D
 			}
 			
 			var savePathName = Path.Combine(savePath, saveName);
-			var saveFile = new BinaryFormatter();
+			var binaryFormatter = new BinaryFormatter();
 			var saveFileStream = new FileStream(savePathName, FileMode.Create);
 			
 			try 
 			{
-				saveFile.Serialize(saveFileStream, param);
+				binaryFormatter.Serialize(saveFileStream, param);
 				Debug.Log("All datas have been saved into " + savePathName);
 				
 				return true;
@@ -49,12 +49,12 @@ namespace FitIt3D
 				return false;
 			}
 			
-			var loadFile = new BinaryFormatter();
+			var binaryFormatter = new BinaryFormatter();
 			var loadFileStream = new MemoryStream(loadTextAsset.bytes);
 			
 			try
 			{
-				param = (T)loadFile.Deserialize(loadFileStream);
+				param = (T)binaryFormatter.Deserialize(loadFileStream);
 				return true;
 			}
 			catch (Exception exception)
@@ -79,12 +79,12 @@ namespace FitIt3D
 				return false;
 			}
 			
-			var loadFile = new BinaryFormatter();
+			var binaryFormatter = new BinaryFormatter();
 			var loadFileStream = new FileStream(loadPathName, FileMode.Open);
 			
 			try
 			{
-				var loadDatas = (T)loadFile.Deserialize(loadFileStream);
+				var loadDatas = (T)binaryFormatter.Deserialize(loadFileStream);
 				Debug.Log("All datas have been loaded from. " + loadPathName);
 
 				param = loadDatas;	

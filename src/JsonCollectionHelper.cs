@@ -57,8 +57,8 @@ namespace FitIt3D
 			
 			try
 			{
-				var loadDatas = JsonUtility.FromJson<DataHolder<T>>(loadTextAsset.text);
-				param = loadDatas.datas;
+				var dataHolder = JsonUtility.FromJson<DataHolder<T>>(loadTextAsset.text);
+				param = dataHolder.datas;
 
 				return true;
 			}
