@@ -84,10 +84,9 @@ namespace FitIt3D
 			
 			try
 			{
-				var loadDatas = (T)binaryFormatter.Deserialize(loadFileStream);
+				param = (T)binaryFormatter.Deserialize(loadFileStream);
 				Debug.Log("All datas have been loaded from. " + loadPathName);
 
-				param = loadDatas;	
 				return true;
 			}
 			catch (Exception exception)

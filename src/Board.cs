@@ -64,14 +64,11 @@ namespace FitIt3D
             int YMax = transforms.GetLength(0);
             int XMax = transforms.GetLength(1);
 
-            Transform transform;
-
             for (var y = 0; y < YMax; y++)
             {
                 for (var x = 0; x < XMax; x++)
                 {
-                    transform = transforms[y, x];
-                    Debug.Log(transform.position);
+                    Debug.Log(transforms[y, x].position);
                 }
             }
         }

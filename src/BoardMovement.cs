@@ -264,8 +264,7 @@ namespace FitIt3D
                     }
                     else
                     {
-                        var currentTileGO = tile.gameObject;
-                        var movement = currentTileGO.GetComponent<TileMovement>();
+                        var movement = tile.gameObject.GetComponent<TileMovement>();
                         if (movement == null)
                         {
                             Debug.LogError("There is no TileMovement component in this tile.");

@@ -84,9 +84,7 @@ namespace FitIt3D
 			{
 				var jsonDatas = File.ReadAllText(loadPathName);
 				var dataHolder = JsonUtility.FromJson<DataHolder<T>>(jsonDatas);
-				var loadDatas = dataHolder.datas;
-
-				param = loadDatas;
+				param = dataHolder.datas;
 				Debug.Log("All datas have been loaded from. " + loadPathName);
 
 				return true;

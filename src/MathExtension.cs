@@ -47,13 +47,10 @@ namespace FitIt3D
 			var lastLoopIndex = dataLength - 1;
 			var counters = new int[dataLength];
 			var bounds = data.Select(x => x.Count).ToArray();
-			var result = default(IEnumerable<T>);
 
 			do
 			{
-				result = Enumerable.Range(0, dataLength).Select(x => data[x][counters[x]]).ToArray();
-
-				yield return result;
+				yield return Enumerable.Range(0, dataLength).Select(x => data[x][counters[x]]).ToArray();
 			}
 			while (IncrementLoopState(counters, bounds, ref lastLoopIndex));
 		}
